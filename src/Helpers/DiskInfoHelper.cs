@@ -1,0 +1,17 @@
+using System.IO;
+
+namespace WindowsInstaller.src.Helpers
+{
+    public static class DiskInfoHelper
+    {
+        /// <summary>
+        /// Reports free space of the drive holding the path's root, as available to the current
+        /// user, in bytes.
+        /// </summary>
+        public static long GetAvailableFreeSpace(string path)
+        {
+            DriveInfo dInfos = new DriveInfo(Directory.GetDirectoryRoot(path));
+            return dInfos.AvailableFreeSpace;
+        }
+    }
+}
