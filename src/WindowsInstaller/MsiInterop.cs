@@ -393,4 +393,25 @@ namespace WindowsInstaller
     /// is registered with MsiSetExternalUI.
     /// </summary>
     delegate int MsiInstallUIHandler(int context, uint messageType, [MarshalAs(UnmanagedType.LPTStr)] string message);
+
+    /// <summary>
+    /// Win32 error codes that MsiInstallProduct returns.
+    /// </summary>
+    enum MsiError : uint
+    {
+        NoError = 0,
+        DiskFull = 112,
+    }
+
+    static class MsiInterop
+    {
+        [DllImport("msi.dll", CharSet = CharSet.Auto)]
+        public static extern MsiInstallUILevel MsiSetInternalUI(MsiInstallUILevel dwUILevel, ref IntPtr phWnd);
+
+        [DllImport("msi.dll", CharSet = CharSet.Auto)]
+        public static extern MsiInstallUIHandler MsiSetExternalUI(MsiInstallUIHandler puiHandler, MsiInstallLogMode dwMessageFilter, IntPtr pvContext);
+
+        [DllImport("msi.dll", CharSet = CharSet.Auto)]
+        public static extern MsiError MsiInstallProduct(string packagePath, string commandLine);
+    }
 }

@@ -3,7 +3,6 @@ using WindowsInstaller.src.Core.Logging;
 using WindowsInstaller.src.Helpers;
 using WindowsInstaller.src.Models;
 using WindowsInstaller.src.UI.Forms;
-using WindowsInstaller.src.UI.Windows;
 using System;
 using System.Diagnostics;
 using System.IO;

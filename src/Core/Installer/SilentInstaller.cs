@@ -5,7 +5,6 @@ using WindowsInstaller.src.Models;
 using WindowsInstaller.src.Models.Exceptions;
 using WindowsInstaller.src.Telemetry;
 using WindowsInstaller.src.UI.Forms;
-using WindowsInstaller.src.UI.Windows;
 using System;
 
 namespace WindowsInstaller.src.Core.Installer

@@ -69,6 +69,7 @@ namespace WindowsInstaller.src.Core.Logging
 
             string timestamp = DateTime.Now.ToString(Log.TimestampFormat);
             string output = FormatMessage(LogFormat, timestamp, message);
+            Console.WriteLine(output);
         }
     }
 }
