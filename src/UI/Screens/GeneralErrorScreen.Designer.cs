@@ -1,0 +1,42 @@
+namespace WindowsInstaller.src.UI.Screens
+{
+    partial class GeneralErrorScreen
+    {
+        private System.ComponentModel.IContainer components = null;
+        private System.Windows.Forms.Label labelMessage;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.labelMessage = new System.Windows.Forms.Label();
+            this.SuspendLayout();
+            // 
+            // labelMessage
+            // 
+            this.labelMessage.Font = new System.Drawing.Font("Microsoft Sans Serif", 10F);
+            this.labelMessage.Location = new System.Drawing.Point(0, 20);
+            this.labelMessage.Name = "labelMessage";
+            this.labelMessage.Size = new System.Drawing.Size(570, 60);
+            this.labelMessage.TabIndex = 0;
+            this.labelMessage.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            // 
+            // GeneralErrorScreen
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.BackColor = System.Drawing.Color.White;
+            this.Controls.Add(this.labelMessage);
+            this.Name = "GeneralErrorScreen";
+            this.Size = new System.Drawing.Size(570, 124);
+            this.ResumeLayout(false);
+        }
+    }
+}

@@ -1,0 +1,8 @@
+namespace WindowsInstaller.src.UI.Screens
+{
+    public enum ProgressTypes
+    {
+        Determinate,
+        Indeterminate,
+    }
+}
