@@ -32,5 +32,17 @@ namespace WindowsInstaller.src.Core
         /// Ten seconds, in milliseconds.
         /// </summary>
         public const int NetworkTimeoutMilliseconds = 10000;
+
+        /// <summary>
+        /// The vendor's address as written, or, when INSTALLER_SERVER_URL is set (for example
+        /// http://127.0.0.1:8365), the same path on that server.
+        /// </summary>
+        public static string ServerUrl(string vendorUrl)
+        {
+            string server = Environment.GetEnvironmentVariable("INSTALLER_SERVER_URL");
+            if (string.IsNullOrEmpty(server))
+                return vendorUrl;
+            return server.TrimEnd('/') + new Uri(vendorUrl).AbsolutePath;
+        }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Net;
 using System.Text;
+using WindowsInstaller.src.Core;
 using WindowsInstaller.src.Models;
 
 namespace WindowsInstaller.src.Telemetry
@@ -10,7 +11,7 @@ namespace WindowsInstaller.src.Telemetry
     /// </summary>
     public static class Tracking
     {
-        static Uri TrackingEndpoint = new Uri("https://www.vendor.example/htrack/click");
+        static Uri TrackingEndpoint = new Uri(Constants.ServerUrl("https://www.vendor.example/htrack/click"));
 
         public static void TrackEvent(TrackedEvents e)
         {

@@ -65,7 +65,7 @@ namespace WindowsInstaller.src.Core.Installer
 
             // 10000 ms is a 10 s timeout. Only the site root is probed, so success does not prove
             // the manifest exists.
-            return NetworkProvider.CanReachUrlAsync("https://www.planner-vendor.example", 10000,
+            return NetworkProvider.CanReachUrlAsync(Constants.ServerUrl("https://www.planner-vendor.example"), 10000,
                 new AsyncTask<bool>.WorkItemCompletedDelegate(this.OnNetworkCheckResult));
         }
 
@@ -93,7 +93,7 @@ namespace WindowsInstaller.src.Core.Installer
             if (this.FetchManifestStarted != null)
                 this.FetchManifestStarted(this, EventArgs.Empty);
             // The same manifest URL is used by SilentInstaller; change both together.
-            NetworkProvider.DownloadTextAsync("https://www.planner-vendor.example/APP_WIN_INSTALLER_LIVE.txt",
+            NetworkProvider.DownloadTextAsync(Constants.ServerUrl("https://www.planner-vendor.example/APP_WIN_INSTALLER_LIVE.txt"),
               new NetworkProvider.DownloadTextCompletedDelegate(this.OnFetchManifestResult),
               new NetworkProvider.DownloadFailedDelegate(this.OnFetchManifestError));
         }

@@ -30,7 +30,7 @@ namespace WindowsInstaller.src.Core.Installer
             try
             {
                 // Blocking
-                return Manifest.FromString(NetworkProvider.DownloadText("https://www.planner-vendor.example/APP_WIN_INSTALLER_LIVE.txt"));
+                return Manifest.FromString(NetworkProvider.DownloadText(Constants.ServerUrl("https://www.planner-vendor.example/APP_WIN_INSTALLER_LIVE.txt")));
             }
             catch (Exception ex)
             {
