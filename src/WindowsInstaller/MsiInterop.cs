@@ -118,7 +118,7 @@ namespace WindowsInstaller
         ShowDialog = 0x00004000,
         /// <summary>
         /// This mask excludes Info, ResolveSource, OutOfDiskSpace, Initialize and Terminate. RunMsi
-        /// registers with None, not with this value.
+        /// registers its handler with this value.
         /// </summary>
         ExternalUI = FatalExit | Error | Warning | User | ActionStart | ActionData | CommonData | Progress | ShowDialog,
     }

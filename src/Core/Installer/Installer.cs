@@ -208,7 +208,7 @@ namespace WindowsInstaller.src.Core.Installer
                 // msiContext keeps the delegate referenced for the whole install, so native code
                 // never calls a collected delegate. The previous handler is restored in finally,
                 // even when the install throws.
-                MsiInstallUIHandler oldHandler = MsiInterop.MsiSetExternalUI(msiContext.Handler, MsiInstallLogMode.None, IntPtr.Zero);
+                MsiInstallUIHandler oldHandler = MsiInterop.MsiSetExternalUI(msiContext.Handler, MsiInstallLogMode.ExternalUI, IntPtr.Zero);
                 try
                 {
                     // Install
