@@ -64,23 +64,72 @@ namespace WindowsInstaller.Tests
             Assert.Equal(lastEvent, RunInstaller(outcome).Last());
         }
 
-        [Theory]
-        [InlineData("offline", "NoInternetScreen")]
-        [InlineData("badhash", "DownloadFailedScreen")]
-        public void WindowShowsTheOutcomesScreen(string outcome, string screen)
+        /// <summary>
+        /// Shows MainForm over the given outcome, as Program starts it, and runs the check on it.
+        /// </summary>
+        private void WithWindow(string outcome, Action<MainForm> check)
         {
             m_Server.Prepare(outcome);
             using (var form = new MainForm(new Installer()))
             {
                 form.Show();
-                Control content = form.Controls.Find("panelContent", true)[0];
-                VendorServerFixture.WaitFor(() => { Application.DoEvents(); return content.Controls[0].GetType().Name == screen; });
-
-                ((Button)form.Controls.Find("btnMinimize", true)[0]).PerformClick();
-                VendorServerFixture.WaitFor(() => { Application.DoEvents(); return form.WindowState == FormWindowState.Minimized; });
+                check(form);
             }
             // The installers of later tests must not hand their callbacks to this closed form.
             typeof(MainForm).GetField("m_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+
+        private void WaitForTracked(string name, long since)
+        {
+            var posted = new Regex("^{\"Name\": \"" + name + "\",\"Timestamp\": ([0-9]+)}$", RegexOptions.Multiline);
+            VendorServerFixture.WaitFor(() => posted.Matches(m_Server.Output).Cast<Match>().Any(match => long.Parse(match.Groups[1].Value) >= since));
+        }
+
+        [Theory]
+        [InlineData("offline", "NoInternetScreen")]
+        [InlineData("badhash", "DownloadFailedScreen")]
+        public void WindowShowsTheOutcomesScreen(string outcome, string screen)
+        {
+            WithWindow(outcome, form =>
+            {
+                Control content = form.Controls.Find("panelContent", true)[0];
+                VendorServerFixture.WaitFor(() => { Application.DoEvents(); return content.Controls[0].GetType().Name == screen; });
+
+                // Retry runs again, to a new instance of the same screen.
+                Control shown = content.Controls[0];
+                ((Button)shown.Controls.Find("btnRetry", true)[0]).PerformClick();
+                VendorServerFixture.WaitFor(() => { Application.DoEvents(); return content.Controls[0] != shown && content.Controls[0].GetType().Name == screen; });
+
+                // A left press on the wrapper starts the drag through user32, whose stand-in it loads.
+                Control wrapper = form.Controls.Find("panelWrapper", true)[0];
+                MethodInfo press = typeof(Control).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance);
+                Assert.Null(Record.Exception(() => press.Invoke(wrapper, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0) })));
+                Assert.Contains("libuser32.so", File.ReadAllText("/proc/self/maps"));
+
+                ((Button)form.Controls.Find("btnMinimize", true)[0]).PerformClick();
+                VendorServerFixture.WaitFor(() => { Application.DoEvents(); return form.WindowState == FormWindowState.Minimized; });
+            });
+        }
+
+        [Theory]
+        [InlineData(DialogResult.No)]
+        [InlineData(DialogResult.Yes)]
+        public void CloseAsksFirst(DialogResult answer)
+        {
+            long before = DateTime.UtcNow.Ticks;
+            WithWindow("offline", form =>
+            {
+                using (var timer = new Timer { Interval = 100 })
+                {
+                    // The question box is a form of its own; answering it ends its modal loop.
+                    timer.Tick += (sender, e) => Application.OpenForms.Cast<Form>().Where(box => box.GetType().Name == "MessageBoxForm").ToList().ForEach(box => box.DialogResult = answer);
+                    timer.Start();
+                    ((Button)form.Controls.Find("btnClose", true)[0]).PerformClick();
+                }
+                Assert.Equal(answer == DialogResult.Yes, form.IsDisposed);
+            });
+            if (answer == DialogResult.Yes)
+                WaitForTracked("WIN_INSTALL_FORCE_CLOSE", before);
         }
 
         [Theory]
@@ -100,8 +149,7 @@ namespace WindowsInstaller.Tests
         {
             long before = DateTime.UtcNow.Ticks;
             RunInstaller("good");
-            var posted = new Regex("^{\"Name\": \"WIN_INSTALL_SUCCESS\",\"Timestamp\": ([0-9]+)}$", RegexOptions.Multiline);
-            VendorServerFixture.WaitFor(() => posted.Matches(m_Server.Output).Cast<Match>().Any(match => long.Parse(match.Groups[1].Value) >= before));
+            WaitForTracked("WIN_INSTALL_SUCCESS", before);
         }
     }
 }
