@@ -21,7 +21,18 @@ namespace VendorServer
             while (true)
             {
                 HttpListenerContext context = listener.GetContext();
-                ThreadPool.QueueUserWorkItem(_ => Answer(context, folder));
+                // A client that goes away mid-answer ends that answer alone.
+                ThreadPool.QueueUserWorkItem(_ =>
+                {
+                    try
+                    {
+                        Answer(context, folder);
+                    }
+                    catch (Exception e)
+                    {
+                        Console.Error.WriteLine(e.Message);
+                    }
+                });
             }
         }
 
