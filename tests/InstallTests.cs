@@ -41,7 +41,8 @@ namespace WindowsInstaller.Tests
             installer.ApplicationLaunched += (sender, e) => end("ApplicationLaunched");
             installer.ApplicationLaunchFailed += (sender, e) => end("ApplicationLaunchFailed");
             installer.Execute();
-            VendorServerFixture.WaitFor(() => ended);
+            // Pumps what an earlier window left queued on this thread, such as a tracking post's completion.
+            VendorServerFixture.WaitFor(() => { Application.DoEvents(); return ended; });
             return events;
         }
 
