@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Net;
 using System.Text;
+using WindowsInstaller.src.Core;
 using WindowsInstaller.src.Core.Logging;
 using WindowsInstaller.src.Helpers;
 using WindowsInstaller.src.Models;
@@ -35,6 +37,15 @@ namespace WindowsInstaller.Tests
             File.WriteAllText(path, "abc");
             Assert.Equal("ba7816bf8f01cfea414140de5dae2223b00361a396177a9cb410ff61f20015ad", HashHelper.GetSha256HashString(path));
             File.Delete(path);
+        }
+
+        [Fact]
+        public void FailedWorkItemStillCompletes()
+        {
+            bool? delivered = null;
+            new AsyncTask<bool>(null, () => { throw new WebException("unreachable"); }, result => delivered = result).Start();
+            VendorServerFixture.WaitFor(() => delivered.HasValue);
+            Assert.False(delivered.Value);
         }
 
         [Theory]

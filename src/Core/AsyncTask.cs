@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using WindowsInstaller.src.Core.Logging;
 
 namespace WindowsInstaller.src.Core
 {
@@ -53,9 +54,17 @@ namespace WindowsInstaller.src.Core
 
         private void WorkItemCompleted(IAsyncResult asyncResult)
         {
-            // EndInvoke rethrows any exception from the work item, on the worker thread, and then
-            // the callback is skipped.
-            T result = m_WorkItem.EndInvoke(asyncResult);
+            // EndInvoke rethrows any exception from the work item; it is logged and the callback
+            // gets the default result, so the exception does not escape the worker thread.
+            T result = default(T);
+            try
+            {
+                result = m_WorkItem.EndInvoke(asyncResult);
+            }
+            catch (Exception exception)
+            {
+                Log.Instance.Debug("Exception '{0}' in an async work item", exception.GetType());
+            }
 
             if (m_WorkItemCompleted == null) return;
 
