@@ -106,9 +106,11 @@ namespace WindowsInstaller.src.Core
         /// </summary>
         public static string DownloadText(string url)
         {
-            WebClient webClient = new WebClient();
-            Uri uri = new Uri(url);
-            return webClient.DownloadString(uri);
+            using (WebClient webClient = new WebClient())
+            {
+                Uri uri = new Uri(url);
+                return webClient.DownloadString(uri);
+            }
         }
 
         public delegate void DownloadTextCompletedDelegate(string text);
@@ -157,17 +159,19 @@ namespace WindowsInstaller.src.Core
                 if (string.IsNullOrEmpty(downloadLocation))
                     throw new ArgumentNullException("downloadLocation");
 
-                WebClient webClient = new WebClient();
-                Uri uri = new Uri(fileUrl);
-
-                webClient.DownloadProgressChanged += (object sender, DownloadProgressChangedEventArgs args) =>
+                using (WebClient webClient = new WebClient())
                 {
-                    if (onProgress != null)
-                        onProgress(sender, args);
-                };
+                    Uri uri = new Uri(fileUrl);
 
-                // Blocking
-                webClient.DownloadFile(uri, downloadLocation);
+                    webClient.DownloadProgressChanged += (object sender, DownloadProgressChangedEventArgs args) =>
+                    {
+                        if (onProgress != null)
+                            onProgress(sender, args);
+                    };
+
+                    // Blocking
+                    webClient.DownloadFile(uri, downloadLocation);
+                }
             }
             catch (Exception exception)
             {
