@@ -185,7 +185,7 @@ namespace WindowsInstaller
         Direct = 2,
         Create = 3,
         CreateDirect = 4,
-        PatchFile = 8,
+        PatchFile = 16,  // the Unicode value (CharSet.Auto); the ANSI API takes 32
     }
 
     enum MsiCostTree
@@ -255,16 +255,16 @@ namespace WindowsInstaller
         UsersLanguage = 0x00100000,
         // common control types
         ////////////////////////////////
-        MultiLine = 0x00001000,
+        MultiLine = 0x00010000,
         /// <summary>
         /// Bits are reused across control types, so a value's meaning depends on the control.
-        /// Sorted, RemovableVolume, ImageHandle and Transparent are all 0x00010000, and MultiLine
-        /// equals Progress95.
+        /// Sorted, RemovableVolume, ImageHandle, Transparent, MultiLine and Progress95 are all
+        /// 0x00010000.
         /// </summary>
         PasswordInput = 0x00200000,
         //--------------------------------------
         //ProgressBar/Line         0x000NNNNN: NNNNN = 0x00000 to 0x00064 (percent)
-        Progress95 = 0x00001000,
+        Progress95 = 0x00010000,
         //--------------------------------------
         //volume selection
         RemovableVolume = 0x00010000,
