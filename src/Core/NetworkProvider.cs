@@ -19,11 +19,11 @@ namespace WindowsInstaller.src.Core
         #region Reach URL
 
         /// <summary>
-        /// Blocking despite the name. Returns true only when GetResponse returns; any exception
+        /// Blocking. Returns true only when GetResponse returns; any exception
         /// yields false, including a timeout, a DNS failure or an HTTP error status (which
         /// HttpWebRequest raises as WebException).
         /// </summary>
-        public static bool CanReachUrlAsync(string url, int timeoutMs)
+        public static bool CanReachUrl(string url, int timeoutMs)
         {
             try
             {
@@ -47,10 +47,10 @@ namespace WindowsInstaller.src.Core
 
         public static AsyncTask<bool> CanReachUrlAsync(string url, int timeoutMs, AsyncTask<bool>.WorkItemCompletedDelegate onCompleted)
         {
-            // Runs the blocking overload as a work item; onCompleted receives its bool result.
+            // Runs CanReachUrl as a work item; onCompleted receives its bool result.
             AsyncTask<bool> task = new AsyncTask<bool>(MainForm.Instance, new AsyncTask<bool>.WorkItemDelegate(() =>
             {
-                return NetworkProvider.CanReachUrlAsync(url, timeoutMs);
+                return NetworkProvider.CanReachUrl(url, timeoutMs);
             }), onCompleted);
 
             return task.Start();
