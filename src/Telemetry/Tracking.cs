@@ -11,7 +11,7 @@ namespace WindowsInstaller.src.Telemetry
     /// </summary>
     public static class Tracking
     {
-        static Uri TrackingEndpoint = new Uri(Constants.ServerUrl("https://www.vendor.example/htrack/click"));
+        static Uri TrackingEndpoint = new Uri(Constants.ServerUrl(Constants.TrackingEndpoint));
 
         public static void TrackEvent(TrackedEvents e)
         {

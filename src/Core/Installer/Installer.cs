@@ -63,9 +63,8 @@ namespace WindowsInstaller.src.Core.Installer
             if (this.NetworkCheckStarted != null)
                 this.NetworkCheckStarted(this, EventArgs.Empty);
 
-            // 10000 ms is a 10 s timeout. Only the site root is probed, so success does not prove
-            // the manifest exists.
-            return NetworkProvider.CanReachUrlAsync(Constants.ServerUrl("https://www.planner-vendor.example"), 10000,
+            // Only the site root is probed, so success does not prove the manifest exists.
+            return NetworkProvider.CanReachUrlAsync(Constants.ServerUrl("https://www.planner-vendor.example"), Constants.NetworkTimeoutMilliseconds,
                 new AsyncTask<bool>.WorkItemCompletedDelegate(this.OnNetworkCheckResult));
         }
 
