@@ -10,8 +10,8 @@ namespace WindowsInstaller.src.Helpers
         /// </summary>
         public static long GetAvailableFreeSpace(string path)
         {
-            DriveInfo dInfos = new DriveInfo(Directory.GetDirectoryRoot(path));
-            return dInfos.AvailableFreeSpace;
+            DriveInfo driveInfo = new DriveInfo(Directory.GetDirectoryRoot(path));
+            return driveInfo.AvailableFreeSpace;
         }
     }
 }

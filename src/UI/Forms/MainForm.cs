@@ -129,9 +129,9 @@ namespace WindowsInstaller.src.UI.Forms
         {
             Tracking.TrackEvent(TrackedEvents.WIN_INSTALL_MSI_ERROR);
 
-            var downloadFailedScreen = new InstallFailedScreen();
-            downloadFailedScreen.Error = e.Error;
-            this.ChangeScreen(downloadFailedScreen);
+            var installFailedScreen = new InstallFailedScreen();
+            installFailedScreen.Error = e.Error;
+            this.ChangeScreen(installFailedScreen);
         }
 
         private void Installer_MsiInstallSuccess(object sender, System.EventArgs e)
@@ -200,10 +200,10 @@ namespace WindowsInstaller.src.UI.Forms
             if (args.ProgressPercentage == 0) return;
 
             var now = DateTime.Now;
-            var secondsScince2LastProgress = (now - m_DownloadLastProgress).TotalSeconds;
+            var secondsSinceLastProgress = (now - m_DownloadLastProgress).TotalSeconds;
             // Limits screen updates to one per second so frequent progress events do not flood the
             // UI.
-            if (secondsScince2LastProgress < 1) return;
+            if (secondsSinceLastProgress < 1) return;
 
             m_DownloadLastProgress = now;
             this.mainScreen.SetProgress(args.ProgressPercentage);
