@@ -298,9 +298,9 @@ namespace WindowsInstaller
         FollowParent = 0x00000004,
         FavorAdvertise = 0x00000008,
         DisallowAdvertise = 0x00000010,
-        NounSupportedAdvertise = 0x00000020,
+        NoUnsupportedAdvertise = 0x00000020,
         /// <summary>
-        /// All leaves out NounSupportedAdvertise: 1|2|4|8|0x10 = 0x1F.
+        /// All leaves out NoUnsupportedAdvertise: 1|2|4|8|0x10 = 0x1F.
         /// </summary>
         All = FavorLocal | FavorSource | FollowParent | FavorAdvertise | DisallowAdvertise,
     }
