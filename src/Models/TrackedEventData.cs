@@ -18,9 +18,8 @@ namespace WindowsInstaller.src.Models
         {
             // Name is inserted as is, so it must contain no quotes or backslashes; enum names meet
             // this.
-            var result = "{\"Name\": \"" + this.Name + "\"," +
-                         "\"Timestamp\": " + this.Timestamp + "}";
-            return result;
+            return "{\"Name\": \"" + this.Name + "\"," +
+                   "\"Timestamp\": " + this.Timestamp + "}";
         }
     }
 }

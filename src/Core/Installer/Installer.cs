@@ -228,7 +228,7 @@ namespace WindowsInstaller.src.Core.Installer
                             throw new Exception("Installation failed with result: " + ret.ToString());
                     }
                 }
-                catch (DiskSpaceException diskSpaceException)
+                catch (DiskSpaceException)
                 {
                     if (this.DiskSpaceError != null)
                         this.DiskSpaceError(this, EventArgs.Empty);
@@ -284,7 +284,7 @@ namespace WindowsInstaller.src.Core.Installer
                 if (this.ApplicationLaunched != null)
                     this.ApplicationLaunched(this, EventArgs.Empty);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 if (this.ApplicationLaunchFailed != null)
                     this.ApplicationLaunchFailed(this, EventArgs.Empty);
